@@ -45,8 +45,8 @@ namespace DrawMethod_BBT_Z_BQ_D_N
                       var Z = d["z"];
                       var 北偏 = d["北偏角"];
                       // Each profile is a closed four-point rectangle in a constant-X plane,
-                      // length h along Y and height y. The first point is the top corner so the
-                      // profile rows line up for the loft.
+                      // length h along Y and height y (BQH1 for the inner pair). The first point is
+                      // the top corner so the profile rows line up for the loft.
                       var out11 = new Point[] { new Point(-x, xa11, z0 - Hw + y), new Point(-x, xa11, z0 - Hw), new Point(-x, xa11 + h, z0 - Hw), new Point(-x, xa11 + h, z0 - Hw + y) };
                       var out22 = new Point[] { new Point(-x + BQW3, xa11 - xa22, z1 - Hw + y), new Point(-x + BQW3, xa11 - xa22, z1 - Hw), new Point(-x + BQW3, xa11 - xa22 + h, z1 - Hw), new Point(-x + BQW3, xa11 - xa22 + h, z1 - Hw + y) };
                       var in11 = new Point[] { new Point(-x + BQW3, xa11 - xa22, z1 - Hw + BQH1), new Point(-x + BQW3, xa11 - xa22, z1 - Hw), new Point(-x + BQW3, xa11 - xa22 + h, z1 - Hw), new Point(-x + BQW3, xa11 - xa22 + h, z1 - Hw + BQH1) };
